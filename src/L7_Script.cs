@@ -94,7 +94,7 @@ public class L7_Script : MonoBehaviour {
             // The flag stays true, so this award and message run only once.
             if (Objectives[0]) {
                 _score += 100;
-                Level_Changer.instance.UpdateScore(_score);
+                Level_Changer.instance.UpdateScore(100);
                 vHUDController.instance.SetMessage(Objectives_Text[1], 0);
                 parent.playerTools[5].SendMessage("EnableParticle");
             }
@@ -113,7 +113,7 @@ public class L7_Script : MonoBehaviour {
 
             if (Objectives[1]) {
                 _score += 100;
-                Level_Changer.instance.UpdateScore(_score);
+                Level_Changer.instance.UpdateScore(100);
                 vHUDController.instance.SetMessage(Objectives_Text[2], 0);
                 Activities[5].SetActive(true);
             }
@@ -125,7 +125,7 @@ public class L7_Script : MonoBehaviour {
 
             if (Objectives[2]) {
                 _score += 100;
-                Level_Changer.instance.UpdateScore(_score);
+                Level_Changer.instance.UpdateScore(100);
 
                 vHUDController.instance.SetMessage(Objectives_Text[3], 0);
                 Activities[6].SetActive(true);
@@ -138,7 +138,7 @@ public class L7_Script : MonoBehaviour {
                 Debug.Log("Level Complete Called", this);
 
                 _score += 100;
-                Level_Changer.instance.UpdateScore(_score);
+                Level_Changer.instance.UpdateScore(100);
                 // The end panel opens 2 s later. -1 selects no fail scenario, since this is a win.
                 Level_Manager.instance.LevelEnd(200, true, -1);
                 levelComplete = true;

@@ -164,6 +164,7 @@ public class Level_Manager : MonoBehaviour {
 		// Gives the camera and control to vehicle 0. L7_Script reads canControl to detect which
 		// vehicle the player switched to.
 		CycleVehicles(vehicle);
+		Load_CanvasPrefabs();
 	}
 
 	void ResetCamera() {
@@ -192,6 +193,10 @@ public class Level_Manager : MonoBehaviour {
 
 	public void Start_Manager() {
 		Invoke("Scene", 0.3f);
+	}
+
+	void Scene() {
+		Load_level(levels);
 	}
 
 	public void Next() {

@@ -1,0 +1,2 @@
+// Kinds of farm machine.
+public enum MachineType { Tractor, Harvester, Trolly }
