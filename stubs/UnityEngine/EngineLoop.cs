@@ -36,7 +36,7 @@ namespace UnityEngine
             Input.down.Clear();
             Input.held.Clear();
             Time.timeScale = 1;
-            Time.time = Time.timeSinceLevelLoad = Time.unscaledTime = 0;
+            Time.time = Time.timeSinceLevelLoad = 0;
             Time.frameCount = 0;
             AudioListener.volume = 1;
             Application.quitRequested = false;
@@ -53,7 +53,6 @@ namespace UnityEngine
             Time.frameCount++;
             Time.unscaledDeltaTime = seconds;
             Time.deltaTime = seconds * Time.timeScale;
-            Time.unscaledTime += seconds;
             Time.time += Time.deltaTime;
             Time.timeSinceLevelLoad += Time.deltaTime;
 
@@ -228,7 +227,7 @@ namespace UnityEngine
 
     public static class Time
     {
-        public static float deltaTime, unscaledDeltaTime, time, unscaledTime, timeSinceLevelLoad;
+        public static float deltaTime, unscaledDeltaTime, time, timeSinceLevelLoad;
         public static float timeScale = 1;
         public static int frameCount;
     }
