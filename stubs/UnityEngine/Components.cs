@@ -6,10 +6,10 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public class Collider : Component
+    public abstract class Collider : Component
     {
         public bool isTrigger;
-        internal virtual (Vector3 min, Vector3 max) Bounds => (transform.position, transform.position);
+        internal abstract (Vector3 min, Vector3 max) Bounds { get; }
         internal bool Overlaps(Collider o)
         {
             var (a, b) = (Bounds, o.Bounds);

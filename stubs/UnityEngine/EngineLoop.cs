@@ -106,7 +106,7 @@ namespace UnityEngine
         static void Unload()
         {
             var all = objects.ToList();
-            foreach (var g in all) MarkDestroyed(g);
+            foreach (var g in all.Where(g => g.transform.parent is null)) MarkDestroyed(g);
             foreach (var b in all.SelectMany(g => g.components).OfType<MonoBehaviour>()) Refresh(b);
             objects.Clear();
             behaviours.Clear();
