@@ -29,11 +29,14 @@ Show("Gameplay");
 changer.OK_run(changer.panels[8]);
 EngineLoop.Run(1);
 Show("Objective dialog closed");
+manager.CycleVehicles();
+manager.CycleVehicles();
 manager.CycleVehicles(2);
 manager.ActivateMachine();
 foreach (var x in new[] { -20, 20 })
     for (float z = 10; z <= 40; z += 1) Drive(2, x, z);
 Show("Fields harvested");
+manager.CycleVehicles();
 manager.CycleVehicles(0);
 EngineLoop.Step();
 Show("Tractor with trolley taken");

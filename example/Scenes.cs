@@ -79,20 +79,21 @@ public static class Scenes
         ui.weaponlockPanel = Make("WeaponLocked", canvas, false);
         ui.Removeaddbutton = Make("RemoveAds", canvas);
 
+        // RateMe hides the rate panel before WelcomeReward decides whether to show it.
+        var rateMe = Add<RateMe>("RateMe", canvas);
         var reward = Add<WelcomeReward>("WelcomeReward", canvas);
         reward.cointext = Add<Text>("Coins", reward.gameObject);
         reward.Welcome = Make("WelcomePanel", canvas, false);
-        reward.Rate = Make("RatePanel", canvas);
+        rateMe.RatePanel = reward.Rate = Make("RatePanel", canvas);
         reward.DailyRewardButton = Make("DailyRewardButton", canvas, false);
         reward.DailyRewardPanel = Make("DailyRewardPanel", canvas, false);
-        Add<RateMe>("RateMe", canvas).RatePanel = reward.Rate;
 
-        var stats = Add<WeaponSelection>("ShipStats", ui.UI[2]);
+        var stats = Add<WeaponSelection>("WeaponStats", ui.UI[3]);
         stats.weapons = Many("Weapon", 4, stats.gameObject);
         stats.points = Many("Slot", 4, stats.gameObject).ToList();
         stats.details = new[] { "Hp", "Armor", "Speed", "Turn" }.Select(n => Bar(n, stats.gameObject)).ToArray();
         stats.weaponDetails = Enumerable.Range(0, 4).Select(i => new WeaponSelection.WeaponDetails
-        { name = "Ship" + i, Hp = 40 + 20 * i, Armor = 70 - 10 * i, Speed = 50 + 10 * i, Turn = 60 }).ToArray();
+        { name = "Weapon" + i, Hp = 40 + 20 * i, Armor = 70 - 10 * i, Speed = 50 + 10 * i, Turn = 60 }).ToArray();
     }
 
     static void Gameplay()

@@ -43,9 +43,12 @@ public class DissolveOnDeath: MonoBehaviour
 		{
 			foreach (Renderer part in bodyparts) 
 			{				
-				// Carry each part's texture over so it keeps its look while dissolving.
-				disolveMaterial.mainTexture = part.material.mainTexture;
-				part.material = disolveMaterial;
+				// The first step carries each part's texture over to the dissolve material; later
+				// steps reuse the part's own copy instead of cloning the material again.
+				if (val == SliceVal) {
+					disolveMaterial.mainTexture = part.material.mainTexture;
+					part.material = disolveMaterial;
+				}
 				part.material.SetFloat ("_SliceAmount", val);	
 			}
 

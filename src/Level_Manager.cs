@@ -144,7 +144,7 @@ public class Level_Manager : MonoBehaviour {
 		vehicle = 0;
 		time = 0;
 		for (int i = 0; i < playerVehicles.Length; i++) {
-			playerVehicles[vehicle].SetActive(false);
+			playerVehicles[i].SetActive(false);
 		}
 
 		player = playerVehicles[vehicle];

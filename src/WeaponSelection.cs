@@ -46,9 +46,9 @@ public class WeaponSelection : MonoBehaviour
     }
     void Update()
     {
-        // The index is reread from Level_Manager.vehicle every frame and must stay within
+        // The index is reread from Level_Manager.weapons every frame and must stay within
         // weaponDetails.
-        currentIndex = Level_Manager.vehicle;
+        currentIndex = Level_Manager.weapons;
         // Each frame a bar closes Time.deltaTime * 2 of its remaining gap, so at 60 fps it moves
         // about 3.3% of the way and eases rather than snaps.
         details[0].value = Mathf.Lerp(details[0].value, weaponDetails[currentIndex].Hp, Time.deltaTime * 2);

@@ -24,7 +24,7 @@ public class WelcomeReward : MonoBehaviour
     else if (PlayerPrefs.GetInt("RatePanal") == 0)
     {
       PlayerPrefs.SetInt("RatePanal", 1);
-      Rate.SetActive(false);
+      Rate.SetActive(true);
     }
     else
     {
@@ -40,7 +40,7 @@ public class WelcomeReward : MonoBehaviour
     if (PlayerPrefs.GetInt("RatePanal") == 0)
     {
       PlayerPrefs.SetInt("RatePanal", 1);
-      Rate.SetActive(false);
+      Rate.SetActive(true);
       print("RatePanelMainD true");
     }
     else

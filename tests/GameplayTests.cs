@@ -28,6 +28,7 @@ public class GameplayTests : Game
         Assert.Equal(Enumerable.Range(0, 10).Select(i => i == 3), manager.env_Objects.Select(e => e.EnvObject.activeSelf));
         Assert.Equal(manager.playerVehicles[0], manager.playerCamera.GetComponent<RCC_Camera>().playerCar);
         Assert.Equal(new[] { true, false, false }, manager.playerVehicles.Select(v => v.GetComponent<RCC_CarControllerV3>().canControl));
+        Assert.Equal(new[] { true, false, false }, manager.playerVehicles.Select(v => v.activeSelf));
         Assert.Equal(MissionDescription.Objective_Text[3], changer.objectiveText.text);
         Assert.True(changer.panels[8].activeSelf);
         EngineLoop.Run(1);
@@ -140,6 +141,8 @@ public class GameplayTests : Game
         changer.OK_run(changer.panels[8]);
         EngineLoop.Run(0.6f);
         var harvester = manager.playerVehicles[2];
+        manager.CycleVehicles();
+        manager.CycleVehicles();
         manager.CycleVehicles(2);
         manager.ActivateMachine();
         for (int z = 10; z <= 40; z++) Drive(harvester, -20, z);
@@ -151,6 +154,7 @@ public class GameplayTests : Game
         Assert.Equal((true, true, 200), (chain.Objectives[0], chain.Objectives[1], PlayerPrefs.GetInt(Level_Manager.money)));
         Assert.True(((FarmingMachinery)harvester.GetComponent<FarmingMachinery>()).particle.activeSelf);
         Assert.Equal((chain.Objectives_Text[2], true), (hud[0].text, chain.Activities[5].activeSelf));
+        manager.CycleVehicles();
         manager.CycleVehicles(0);
         Drive(manager.playerVehicles[0], 0, 104);
         EngineLoop.Step();
@@ -174,6 +178,7 @@ public class GameplayTests : Game
         silo.gameObject.SetActive(true);
         Assert.Equal((true, silo.transform.position, true), (manager.Elemental.activeSelf, manager.Elemental.transform.position, manager.directionalArrow[0].gameObject.activeSelf));
         var harvester = manager.playerVehicles[2];
+        harvester.SetActive(true);
         harvester.AddComponent<BoxCollider>();
         Drive(harvester, 0, 100);
         harvester.tag = "Trolly";
@@ -253,6 +258,9 @@ public class GameplayTests : Game
     {
         Start(0);
         var vehicles = manager.playerVehicles;
+        manager.CycleVehicles();
+        Assert.Equal(new[] { false, true, false }, vehicles.Select(v => v.activeSelf));
+        manager.CycleVehicles();
         manager.CycleVehicles(2);
         EngineLoop.Step();
         Assert.Equal(new[] { false, false, true }, vehicles.Select(v => v.GetComponent<RCC_CarControllerV3>().canControl));
@@ -263,8 +271,6 @@ public class GameplayTests : Game
         Assert.False(vehicles[2].GetComponent<FarmingMachinery>().isWorking);
         manager.CycleVehicles();
         Assert.Equal(new[] { true, false, false }, vehicles.Select(v => v.activeSelf));
-        manager.CycleVehicles();
-        Assert.Equal(new[] { false, true, false }, vehicles.Select(v => v.activeSelf));
     }
 
     [Fact]

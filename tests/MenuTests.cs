@@ -181,7 +181,11 @@ public class MenuTests : Game
         Assert.True(reward.Welcome.activeSelf);
         Menu();
         reward = WelcomeReward.Welcome_ins;
-        Assert.Equal((1, false, false), (PlayerPrefs.GetInt("RatePanal"), reward.Rate.activeSelf, reward.DailyRewardPanel.activeSelf));
+        Assert.Equal((1, true, false), (PlayerPrefs.GetInt("RatePanal"), reward.Rate.activeSelf, reward.DailyRewardPanel.activeSelf));
+        reward.Rate.SetActive(false);
+        PlayerPrefs.SetInt("RatePanal", 0);
+        reward.GetReward(100);
+        Assert.Equal((1, true, false), (PlayerPrefs.GetInt("RatePanal"), reward.Rate.activeSelf, reward.DailyRewardPanel.activeSelf));
         reward.GetReward(100);
         Assert.True(reward.DailyRewardPanel.activeSelf);
         Menu();
@@ -192,23 +196,24 @@ public class MenuTests : Game
     }
 
     [Fact]
-    public void ShipStatsEaseToTheChosenShipAndSlotsRotate()
+    public void WeaponStatsEaseToTheChosenWeaponAndSlotsRotate()
     {
         var ui = Menu();
         ui.OnShipNavigation();
+        ui.OnCharacterSelect();
         var stats = Find<WeaponSelection>();
-        Level_Manager.vehicle = 2;
-        EngineLoop.Run(5);
-        Assert.Equal(80, stats.details[0].value, 0);
-        Assert.Equal(50, stats.details[1].value, 0);
         var slots = stats.points.ToArray();
         stats.NextCharacter();
         Assert.Equal(new[] { slots[3], slots[0], slots[1], slots[2] }, stats.points);
-        Assert.Equal(3, Level_Manager.weapons);
-        stats.PrevCharacter();
-        stats.PrevCharacter();
+        EngineLoop.Step();
+        stats.NextCharacter();
+        EngineLoop.Run(5);
+        Assert.Equal(2, Level_Manager.weapons);
+        Assert.Equal(80, stats.details[0].value, 0);
+        Assert.Equal(50, stats.details[1].value, 0);
+        for (int i = 0; i < 3; i++) stats.PrevCharacter();
         Assert.Equal(new[] { slots[1], slots[2], slots[3], slots[0] }, stats.points);
-        Assert.Equal(1, Level_Manager.weapons);
+        Assert.Equal(3, Level_Manager.weapons);
     }
 
     [Fact]
