@@ -68,7 +68,7 @@ public class Level_Changer : MonoBehaviour {
         if (PlayerPrefs.GetString(Level_Manager.isRated, "no") != "yes") {
             PlayerPrefs.SetString(Level_Manager.isRated, "no");
         }
-        if (Level_Manager.levels >= 10) {
+        if (Level_Manager.levels >= Level_Manager.Total_Levels) {
             Next.SetActive(false);
         }
         if (objectiveText && objectiveTexts.Length > 0) {
@@ -110,7 +110,6 @@ public class Level_Changer : MonoBehaviour {
         panels[6].SetActive(Levelcomp);
 
         if (Levelcomp) {
-            int kills = _manager.ShipsDestroyed + _manager.TanksDestroyed + _manager.AircraftCarrierDestroyed + _manager.OilTankersDestroyed;
             int score = Score + MissionDescription.rewards[Level_Manager.levels];
             scoreText.text = score.ToString("0000");
             // The added money is the passed score plus this level's reward.
@@ -128,7 +127,6 @@ public class Level_Changer : MonoBehaviour {
         else {
             print("Level Failed Panel");
             panels[5].SetActive(true);
-            int kills = _manager.ShipsDestroyed + _manager.TanksDestroyed + _manager.AircraftCarrierDestroyed + _manager.OilTankersDestroyed;
             for (int i = 0; i < LevelFailedScenerios.Length; i++) {
                 LevelFailedScenerios[i].SetActive(i == failScenerio);
             }
@@ -153,12 +151,11 @@ public class Level_Changer : MonoBehaviour {
     void timeManager() {
         // timeSinceLevelLoad is scaled time, so the countdown stops while timeScale is 0. For
         // example, levelTime 125 with 5 s elapsed shows "02:00".
-        Level_Manager.time = levelTime - (Time.timeSinceLevelLoad);
+        Level_Manager.time = levelTime - Time.timeSinceLevelLoad;
         if (Level_Manager.time > 0) {
             int minuteCounter = (int)Mathf.Floor(Level_Manager.time / 60);
             // The cast comes before the modulo, so fractions are dropped: 119.7 gives 59.
             int secondCounter = (int)Level_Manager.time % 60;
-            int milisecondCounter = (int)(Level_Manager.time * 100) % 100;
 
             timeText.text = minuteCounter.ToString("00") + ":" + secondCounter.ToString("00");
         }
@@ -230,7 +227,7 @@ public class Level_Changer : MonoBehaviour {
         }
     }
     public void OnNextCLilck() {
-        if ((Level_Manager.levels + 1) < 10)
+        if (Level_Manager.levels + 1 < Level_Manager.Total_Levels)
             Level_Manager.levels++;
         LoadLevel();
     }
@@ -253,7 +250,7 @@ public class Level_Changer : MonoBehaviour {
         do {
             for (int i = 0; i < loadingSlider.Length; i++) {
                 if (loadingSlider[i])
-                    loadingSlider[i].value = (loadingSlider[i].value) + 25 * Time.deltaTime;
+                    loadingSlider[i].value = loadingSlider[i].value + 25 * Time.deltaTime;
                 yield return null;
             }
 
