@@ -12,8 +12,8 @@ public class UI_Handler : MonoBehaviour
     public static string controlUsed = "controlUsed";
     public static bool firstTime = true;
 
-    public UnityEngine.GameObject[] UI;
-    public UnityEngine.UI.Text[] moneyText;
+    public GameObject[] UI;
+    public Text[] moneyText;
 
     [Header("Level Selection")]
     public Button[] LevelDefault;
@@ -193,7 +193,7 @@ public class UI_Handler : MonoBehaviour
 
     public void OnExitClick()
     {
-        UnityEngine.MonoBehaviour.print("In exit");
+        print("In exit");
         UnityFacade.instance().quit();
     }
 
@@ -219,7 +219,7 @@ public class UI_Handler : MonoBehaviour
             indx += 5;
         }
 
-        UnityEngine.Debug.Log(indx + "   " + index, this);
+        Debug.Log(indx + "   " + index, this);
         Onlevel_click(indx);
     }
 

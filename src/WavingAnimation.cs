@@ -1,8 +1,6 @@
 using System;
-using System.Runtime.CompilerServices;
 using UnityEngine;
 using UnityEngine.UI;
-using Object = UnityEngine.Object;
 
 [Serializable]
 public class WavingAnimation : MonoBehaviour {
@@ -17,7 +15,7 @@ public class WavingAnimation : MonoBehaviour {
 		// Each step is between 0 and 0.1*w*deltaTime, so x only grows and y only shrinks.
 		wav.x += Time.deltaTime*0.1f*maxdist*UnityEngine.Random.value;
 		wav.y -= Time.deltaTime*0.1f*maxdist*UnityEngine.Random.value;
-		GetComponent<Renderer>().material.SetVector("_WaveAndDistance", new Vector4(wav.x, wav.y, wav.z, wav.w));
+		GetComponent<Renderer>().material.SetVector("_WaveAndDistance", wav);
 	}
 	
 	public virtual void Main (){
