@@ -26,7 +26,7 @@ public class DissolveOnDeath: MonoBehaviour
 
 	public void DisolveOnDeath()
 	{
-		StartCoroutine(DesolveBodyParts());
+		StartCoroutine(DissolveBodyParts());
 	}
 
 	void DestroyThis()
@@ -34,7 +34,7 @@ public class DissolveOnDeath: MonoBehaviour
 		Destroy(gameObject, 0.1f);
 	}
 
-	IEnumerator DesolveBodyParts()
+	IEnumerator DissolveBodyParts()
 	{
 		yield return new WaitForSeconds (waitBeforeStart);
 

@@ -68,7 +68,7 @@ public class Level_Manager : MonoBehaviour {
 	[Space]
 	public GameObject[] playerTools;
 	[Space]
-	[Tooltip("Elemental UnityEngine.Object To Show Destination")]
+	[Tooltip("Elemental Object To Show Destination")]
 	public GameObject Elemental;
 
 	[Header("Enemy Objects")]
@@ -177,10 +177,10 @@ public class Level_Manager : MonoBehaviour {
 	}
 
 	public void LevelEnd(int Score, bool complete, int failScenerio) {
-		StartCoroutine(Send_LeveComplete(Score, complete, failScenerio));
+		StartCoroutine(Send_LevelComplete(Score, complete, failScenerio));
 	}
 
-	IEnumerator Send_LeveComplete(int Score, bool complete, int failScenerio) {
+	IEnumerator Send_LevelComplete(int Score, bool complete, int failScenerio) {
 		// WaitForSeconds uses scaled time, so a pause during these 2 s delays the end panel.
 		yield return new WaitForSeconds(2f);
 		Level_Changer.instance.LevelCompleted(Score, complete, failScenerio);
